@@ -87,7 +87,11 @@ namespace Valvitec.JailData.Exchange.TestClient
             }
             finally
             {
-                publishClient.Close();
+                // A faulted channel throws on Close, so it is aborted instead.
+                if (publishClient.State == CommunicationState.Faulted)
+                    publishClient.Abort();
+                else
+                    publishClient.Close();
             }
         }
 
