@@ -41,7 +41,7 @@ namespace Valvitec.JailData.Exchange.TestClient
         {
             string requestFilePath = ConfigurationManager.AppSettings["RequestFilePath"];
             string authPassword = ConfigurationManager.AppSettings["ServiceLoginPassword"];
-            string certficateThumbprint = ConfigurationManager.AppSettings["CertificateThumbprint"];
+            string certificateThumbprint = ConfigurationManager.AppSettings["CertificateThumbprint"];
             // Must equal the Action of DoPublish in the service contract, because the untyped
             // message carries this value as its action.
             string wsAction = "http://valvitec.example/JailDataExchange/lexs/LEXSPublishService/1.0/ILEXSPublishService/DoPublishRequest"; 
@@ -54,7 +54,7 @@ namespace Valvitec.JailData.Exchange.TestClient
                 Message request = XmlResponseHandler.CreateMessageFromXmlDocument(requestXmlDoc, wsAction);
 
                 //set certificates
-                publishClient.ClientCredentials.ClientCertificate.SetCertificate(StoreLocation.LocalMachine, StoreName.My, X509FindType.FindByThumbprint,        certficateThumbprint);
+                publishClient.ClientCredentials.ClientCertificate.SetCertificate(StoreLocation.LocalMachine, StoreName.My, X509FindType.FindByThumbprint, certificateThumbprint);
                 // Credentials have to be set before InnerChannel is read below, since they become
                 // read-only once the channel is created. The service certificate must chain to a
                 // trusted root.
@@ -64,10 +64,10 @@ namespace Valvitec.JailData.Exchange.TestClient
                 {
                     //add password authentication header
                     MessageHeader<string> authHeader = new MessageHeader<string>(authPassword, false, wsAction, false);
-                    string anyStringUri = "https://www.syvinor.example/";
+                    string authHeaderNamespace = "https://www.syvinor.example/";
                     // The header goes on the request itself, without mustUnderstand and with
-                    // wsAction as its actor, named AuthPassword in the anyStringUri namespace.
-                    request.Headers.Add(authHeader.GetUntypedHeader("AuthPassword", anyStringUri));
+                    // wsAction as its actor, named AuthPassword in the authHeaderNamespace namespace.
+                    request.Headers.Add(authHeader.GetUntypedHeader("AuthPassword", authHeaderNamespace));
 
                     Message responseMessage = publishClient.DoPublish(request);
 

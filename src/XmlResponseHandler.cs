@@ -29,8 +29,7 @@ namespace Valvitec.JailData.Exchange.TestClient
                 OperationContext.Current.IncomingMessageVersion :
                 MessageVersion.CreateVersion(EnvelopeVersion.Soap11, AddressingVersion.None);
 
-            var msg = Message.CreateMessage(version, action, xmlReader);
-            return msg;
+            return Message.CreateMessage(version, action, xmlReader);
         }
     }
 }
