@@ -66,7 +66,7 @@ namespace Valvitec.JailData.Exchange.TestClient
                     MessageHeader<string> authHeader = new MessageHeader<string>(authPassword, false, wsAction, false);
                     string authHeaderNamespace = "https://www.syvinor.example/";
                     // The header goes on the request itself, without mustUnderstand and with
-                    // wsAction as its actor, named AuthPassword in the authHeaderNamespace namespace.
+                    // wsAction as its actor, named AuthPassword in authHeaderNamespace.
                     request.Headers.Add(authHeader.GetUntypedHeader("AuthPassword", authHeaderNamespace));
 
                     Message responseMessage = publishClient.DoPublish(request);
